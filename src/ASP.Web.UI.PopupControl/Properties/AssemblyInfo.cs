@@ -1,0 +1,3 @@
+using System.Web.UI;
+
+[assembly: WebResource("ASP.Web.UI.PopupControl.images.Error.png", "image/png")]
