@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Specialized;
-using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using System.Web.UI;
 using Xunit;
 
 namespace ASP.Web.UI.PopupControl.Tests
